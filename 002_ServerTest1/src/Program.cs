@@ -12,6 +12,7 @@ namespace ServerTest1
             BasicHttpBinding binding = new BasicHttpBinding();
             // StreamedRequest streams incoming request bodies, while responses stay buffered.
             binding.TransferMode =  TransferMode.StreamedRequest;
+            s.AddServiceEndpoint(typeof(IService1), binding, "http://localhost:8733/Service1");
             try
             {
                 s.Open();
