@@ -30,20 +30,18 @@ namespace Tests
             });
             // The program prints one line once it has tried to open the host.
             FirstLine = host.StandardOutput.ReadLine();
+            BasicHttpBinding binding = new BasicHttpBinding();
+            binding.TransferMode = TransferMode.StreamedRequest;
+            Client = new ChannelFactory<IService1>(binding, "http://localhost:8733/Service1").CreateChannel();
         }
 
         public string FirstLine { get; private set; }
 
+        public IService1 Client { get; private set; }
+
         public bool Running
         {
             get { return !host.HasExited; }
-        }
-
-        public IService1 Client()
-        {
-            BasicHttpBinding binding = new BasicHttpBinding();
-            binding.TransferMode = TransferMode.StreamedRequest;
-            return new ChannelFactory<IService1>(binding, "http://localhost:8733/Service1").CreateChannel();
         }
 
         public void Dispose()
@@ -65,7 +63,7 @@ namespace Tests
         public ServiceTests(HostFixture fixture)
         {
             this.fixture = fixture;
-            client = fixture.Client();
+            client = fixture.Client;
         }
 
         [Fact]
