@@ -8,14 +8,14 @@ namespace ServerTest1
     {
         static void Main(string[] args)
         {
-            ServiceHost s = new ServiceHost(typeof(Service1));
+            ServiceHost host = new ServiceHost(typeof(Service1));
             BasicHttpBinding binding = new BasicHttpBinding();
             // StreamedRequest streams incoming request bodies, while responses stay buffered.
             binding.TransferMode =  TransferMode.StreamedRequest;
-            s.AddServiceEndpoint(typeof(IService1), binding, "http://localhost:8733/Service1");
+            host.AddServiceEndpoint(typeof(IService1), binding, "http://localhost:8733/Service1");
             try
             {
-                s.Open();
+                host.Open();
                 Console.WriteLine("服务启动");
             }
             catch (Exception ex)

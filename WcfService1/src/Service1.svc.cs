@@ -30,12 +30,12 @@ namespace WcfService1
         public Employee GetEmployeeInfo()
         {
             Employee emp = new Employee();
-            AddInfo add = new AddInfo();
+            AddInfo address = new AddInfo();
             emp.Name = "DK";
             emp.Age = 12;
-            add.City = "SH";
-            add.DetailAddress = "DontKnow";
-            emp.Address = add;
+            address.City = "SH";
+            address.DetailAddress = "DontKnow";
+            emp.Address = address;
             Dictionary<string, int> dic = new Dictionary<string, int>();
             dic.Add("体育", 10);
             emp.Scores = dic;
@@ -71,10 +71,10 @@ namespace WcfService1
                     return result;
                 }
                 // FileMode.Create overwrites an existing file of the same name.
-                using (FileStream fsAvter = new FileStream(targetPath, FileMode.Create, FileAccess.Write))
+                using (FileStream targetStream = new FileStream(targetPath, FileMode.Create, FileAccess.Write))
                 {
-                    fmn.FileStream.CopyTo(fsAvter);
-                    fsAvter.Flush();
+                    fmn.FileStream.CopyTo(targetStream);
+                    targetStream.Flush();
                 }
                 result.isSuccessed = true;
                 Console.WriteLine("在{0}接受到客户端发送的流，已保存到{1}", DateTime.Now.ToLongTimeString(), fmn.FileName);
