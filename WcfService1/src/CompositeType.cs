@@ -53,11 +53,10 @@ namespace WcfService1
         public object Scores { get; set; }
         private static Type[] KnowType()
         {
-            Type[] types = new Type[]
+            return new Type[]
             {
                  typeof(Dictionary<string,int>)
             };
-            return types;
         }
     }
     [DataContract]
